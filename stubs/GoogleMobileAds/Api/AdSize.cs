@@ -1,0 +1,18 @@
+// Stand-in for the ad SDK's AdSize: only what the game calls.
+namespace GoogleMobileAds.Api
+{
+    public class AdSize
+    {
+        public static readonly AdSize Banner = new AdSize(320, 50);
+
+        public AdSize(int width, int height)
+        {
+            Width = width;
+            Height = height;
+        }
+
+        public int Width { get; private set; }
+
+        public int Height { get; private set; }
+    }
+}
