@@ -89,7 +89,7 @@ public class CoinAct : MonoBehaviour
 				totalOpp = 1;
 			}
 		}
-		if (PlayerPrefs.GetInt ("SoundOff") == 0) {
+		if (PlayerPrefs.GetInt ("soundOff") == 0) {
 			this.audio.Play ();
 
 			click = Resources.Load ("click") as AudioClip;
@@ -262,7 +262,7 @@ public class CoinAct : MonoBehaviour
 			
 			}
 		}
-		if (PlayerPrefs.GetInt ("SoundOff") == 0) {
+		if (PlayerPrefs.GetInt ("soundOff") == 0) {
 			this.audio.Play ();
 
 			click = Resources.Load ("click") as AudioClip;

@@ -102,7 +102,7 @@ public class MainMenuScript : MonoBehaviour {
 			PlayerPrefs.SetInt ("Brake",600);
 			PlayerPrefs.SetFloat ("Power",0.1f);
 			PlayerPrefs.SetInt ("Speed",700);
-			sliderValue=1;
+			PlayerPrefs.SetFloat ("Volume",1);
 
 		}
 		// GetFloat returns 0 when "Volume" has never been saved, so this read decides the starting
@@ -350,9 +350,7 @@ public class MainMenuScript : MonoBehaviour {
 				Level1Btn = new Rect (Screen.width*0.25f-Screen.width*0.05f, Screen.height*0.5f-Screen.width*0.05f, Screen.width*0.1f, Screen.width*0.1f);
 				Level3Btn = new Rect (Screen.width*0.75f-Screen.width*0.05f, Screen.height*0.5f-Screen.width*0.05f, Screen.width*0.1f, Screen.width*0.1f);
 				BackBtn = new Rect (Screen.width*0.11f,Screen.height*0.92f-Screen.height*0.0575f, Screen.height*0.15f, Screen.height*0.115f);
-				// This NextRec x offset uses 0.155 of the height, while Awake and the else branch
-				// above use 0.15.
-				NextRec = new Rect (Screen.width*0.89f-Screen.height*0.155f,Screen.height*0.92f-Screen.height*0.0575f, Screen.height*0.15f, Screen.height*0.115f);
+				NextRec = new Rect (Screen.width*0.89f-Screen.height*0.15f,Screen.height*0.92f-Screen.height*0.0575f, Screen.height*0.15f, Screen.height*0.115f);
 				YesRec = new Rect (Screen.width*0.3f-Screen.width*0.09f, Screen.height*0.47f, Screen.width*0.18f, Screen.width*0.06f);
 				NoRec = new Rect (Screen.width*0.7f-Screen.width*0.09f, Screen.height*0.47f, Screen.width*0.18f, Screen.width*0.06f);
 				helpRec = new Rect (Screen.width*0.89f, Screen.height-Screen.width*0.11f, Screen.width*0.1f, Screen.width*0.1f);

@@ -37,6 +37,7 @@ public class MenuFunctions : MonoBehaviour {
 		// The pref holds 1 when muted; a missing key reads as 0, so sound starts on.
 		sound = PlayerPrefs.GetInt ("soundOff", 0);
 		level = PlayerPrefs.GetInt ("Level", 1);
+		SetLevelLocks ();
 		
 		if (sound == 0) 
 		{
