@@ -55,6 +55,10 @@ public static class Program
 		case "key":
 			Engine.Key ((KeyCode)Enum.Parse (typeof(KeyCode), w [1], true));
 			return true;
+		case "hold-key":
+		case "release-key":
+			Engine.HoldKey ((KeyCode)Enum.Parse (typeof(KeyCode), w [1], true), w [0] == "hold-key");
+			return true;
 		case "axis":
 			Engine.Axis (w [1], F (w [2]));
 			return true;

@@ -124,6 +124,7 @@ namespace UnityEngine
 		public static void Hold (float x, float y) { hold = new Vector2 (x, Screen.height - y); }
 		public static void Release () { hold = null; ending = true; }
 		public static void Key (KeyCode key) { Input.down.Add (key); }
+		public static void HoldKey (KeyCode key, bool held) { if (held) Input.held.Add (key); else Input.held.Remove (key); }
 		public static void Axis (string name, float value) { Input.axes [name] = value; }
 		public static void Tilt (float x) { Input.acceleration = new Vector3 (x, 0, 0); }
 
@@ -223,12 +224,12 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode> ();
+		internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode> (), held = new HashSet<KeyCode> ();
 		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float> ();
 		public static Touch[] touches { get; internal set; } = new Touch[0];
 		public static Vector3 acceleration { get; internal set; }
 		public static bool GetKeyDown (KeyCode key) { return down.Contains (key); }
-		public static bool GetKey (KeyCode key) { return down.Contains (key); }
+		public static bool GetKey (KeyCode key) { return down.Contains (key) || held.Contains (key); }
 		public static float GetAxis (string name) { float v; return axes.TryGetValue (name, out v) ? v : 0; }
 
 		// Key names as Unity spells them: "page up", "left shift".

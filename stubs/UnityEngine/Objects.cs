@@ -39,9 +39,8 @@ namespace UnityEngine
 		public static void Destroy (Object obj)
 		{
 			obj.destroyed = true;
-			Component c = obj as Component;
-			if (c != null)
-				c.go.components.Remove (c);
+			if (obj is Component)
+				((Component)obj).go.components.Remove ((Component)obj);
 		}
 	}
 
