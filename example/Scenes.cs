@@ -141,7 +141,8 @@ public static class Scenes
 			hurdles [t - 1] = Make ("hurdelTrack" + t);
 			Make ("hurdelL", hurdles [t - 1].transform, 200 + 20 * (t - 1), 0.5f, 0).AddComponent<BoxCollider> ().size = new Vector3 (20, 1, 1);
 		}
-		Make ("SideCollider", null, -10, 1, 0).AddComponent<BoxCollider> ().size = new Vector3 (1, 3, 30);
+		foreach (float x in new[] { -10f, 10f })
+			Make ("SideCollider", null, x, 1, 0).AddComponent<BoxCollider> ().size = new Vector3 (1, 3, 30);
 		GameObject particle = Make ("BrakeParticle", active: false);
 		particle.AddComponent<ParticleEmitter> ();
 

@@ -83,7 +83,7 @@ public class MotorControl : MonoBehaviour
 	public int currentWaypoint;
 	public float SteerInput;
 	public Vector3 position;
-	float topRPM = 5500;
+	float topRPM;
 
 	WheelData[] wheels;
 	private GameObject[] Particle = new GameObject[4];
@@ -172,9 +172,10 @@ public class MotorControl : MonoBehaviour
 
 		}
 		// The shop's upgrades: Speed sets the top revs, Brake the brake torque and Power the boost.
-		topRPM = PlayerPrefs.GetInt ("Speed") * 10;
-		brakeTorque = PlayerPrefs.GetInt ("Brake");
-		shiftTorque = torque * (1 + PlayerPrefs.GetFloat ("Power"));
+		// Until the IMGUI menu seeds them, the bike has their base values.
+		topRPM = PlayerPrefs.GetInt ("Speed", 700) * 10;
+		brakeTorque = PlayerPrefs.GetInt ("Brake", 600);
+		shiftTorque = torque * (1 + PlayerPrefs.GetFloat ("Power", 0.1f));
 		// The same position points as the rivals', so Common compares like with like. Any other
 		// World value keeps the container assigned in the inspector.
 		if(PlayerPrefs.GetInt("World")==1)
