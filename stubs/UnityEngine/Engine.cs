@@ -77,9 +77,7 @@ namespace UnityEngine
 		// One frame of 1/60 s: Start, fixed steps of scaled time, Update, OnGUI, then a requested load.
 		public static void Frame ()
 		{
-			Input.touches = tap.HasValue ? new[] { new Touch (tap.Value, TouchPhase.Began) }
-				: hold.HasValue ? new[] { new Touch (hold.Value, Input.touches.Length > 0 && Input.touches [0].phase != TouchPhase.Ended ? TouchPhase.Stationary : TouchPhase.Began) }
-				: ending ? new[] { new Touch (Input.touches.Length > 0 ? Input.touches [0].position : new Vector2 (), TouchPhase.Ended) } : new Touch[0];
+			Input.touches = NextTouches ();
 			GUI.click = tap.HasValue ? new Vector2 (tap.Value.x, Screen.height - tap.Value.y) : (Vector2?)null;
 			ending = tap.HasValue;
 			tap = null;
@@ -110,6 +108,19 @@ namespace UnityEngine
 				pending = -1;
 				Load (p);
 			}
+		}
+
+		// A tap begins, then ends in the next frame; a hold begins, then stays until released.
+		static Touch[] NextTouches ()
+		{
+			bool down = Input.touches.Length > 0 && Input.touches [0].phase != TouchPhase.Ended;
+			if (tap.HasValue)
+				return new[] { new Touch (tap.Value, TouchPhase.Began) };
+			if (hold.HasValue)
+				return new[] { new Touch (hold.Value, down ? TouchPhase.Stationary : TouchPhase.Began) };
+			if (ending && Input.touches.Length > 0)
+				return new[] { new Touch (Input.touches [0].position, TouchPhase.Ended) };
+			return new Touch[0];
 		}
 
 		public static void Frames (int n)
