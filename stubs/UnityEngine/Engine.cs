@@ -204,8 +204,19 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		// A file of that name in the program's Resources folder, or null.
+		static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object> ();
+
+		// A file of that name in the program's Resources folder, or null; read once, as scripts
+		// load some of them every frame.
 		public static Object Load (string name)
+		{
+			Object asset;
+			if (!loaded.TryGetValue (name, out asset))
+				loaded [name] = asset = Read (name);
+			return asset;
+		}
+
+		static Object Read (string name)
 		{
 			string dir = Path.Combine (AppContext.BaseDirectory, "Resources");
 			if (!Directory.Exists (dir))
