@@ -6,8 +6,9 @@ using UnityEngine.UI;
 using GoogleMobileAds.Android;
 
 /// <summary>
-/// Starts the game as Unity's player would: loads "MainMenu", then runs the commands read from
-/// stdin, one a line, each frame 1/60 s through the stand-in's player loop.
+/// Starts the game as Unity's player would: loads "MainMenu" and runs its first frame, then runs
+/// the commands read from stdin, one a line, each frame 1/60 s through the stand-in's player loop,
+/// until the game quits.
 /// </summary>
 public static class Program
 {
@@ -16,8 +17,9 @@ public static class Program
 		Scenes.imgui = args.Contains ("imgui");
 		Scenes.Register ();
 		Engine.Load ("MainMenu");
+		Engine.Frame ();
 		string line;
-		while ((line = Console.ReadLine ()) != null) {
+		while (!Engine.quit && (line = Console.ReadLine ()) != null) {
 			string[] w = line.Trim ().Split (' ', StringSplitOptions.RemoveEmptyEntries);
 			if (w.Length == 0)
 				continue;
@@ -143,5 +145,37 @@ public static class Program
 		AndroidInterstitialClient interstitial = AndroidInterstitialClient.last;
 		Console.WriteLine ("ads: banner " + (banner == null ? "none" : banner.shown ? "shown" : "hidden")
 			+ ", interstitial " + (interstitial == null ? "none" : interstitial.shown ? "shown" : interstitial.loaded ? "loaded" : "not loaded"));
+		View ();
+	}
+
+	// What the cameras would render: each active camera, then each bike (a root object with a
+	// rigidbody) with its material, rider, brake light, exhaust and, once it has made them, wheels.
+	static void View ()
+	{
+		foreach (GameObject g in Engine.sceneObjects.Where (g => g.activeInHierarchy && g.GetComponent<Camera> () != null))
+			Console.WriteLine ("camera " + Pose (g) + " fov " + One (g.GetComponent<Camera> ().fieldOfView));
+		foreach (GameObject g in Engine.sceneObjects.Where (g => g.activeInHierarchy && g.transform.parent == null && g.GetComponent<Rigidbody> () != null)) {
+			Renderer r = g.GetComponent<Renderer> ();
+			// Only active children count, so a second rigidbody is the ragdoll, shown after a crash.
+			string rider = g.GetComponentsInChildren<Rigidbody> ().Length > 1 ? "ragdoll" : g.GetComponentsInChildren<Animation> () [0].playing;
+			string line = "bike " + Pose (g) + " material " + (r != null && r.material != null ? r.material.name : "none")
+				+ " rider " + (rider ?? "none") + " brake light " + One (g.GetComponentsInChildren<Light> () [0].intensity)
+				+ " exhaust " + One (g.GetComponentsInChildren<ParticleSystem> () [0].emissionRate);
+			WheelCollider[] wheels = g.GetComponentsInChildren<WheelCollider> ();
+			if (wheels.Length > 0)
+				line += " steer " + One (wheels [0].steerAngle) + " motor " + One (wheels [wheels.Length - 1].motorTorque)
+					+ " brake " + One (wheels [wheels.Length - 1].brakeTorque);
+			Console.WriteLine (line);
+		}
+	}
+
+	static string Pose (GameObject g)
+	{
+		return g.name + " " + g.transform.position + " rotation " + g.transform.eulerAngles;
+	}
+
+	static string One (float f)
+	{
+		return f.ToString ("0.0");
 	}
 }

@@ -195,7 +195,9 @@ public static class Scenes
 		motorCamera.target = motorCamera.player = p;
 		motorCamera.CameraStyle.name = "CameraStyle";
 		motorCamera.cameraSwitchView = new[] { Make ("View1", p, 0, 2, 3).transform, Make ("View2", p, 0, 1, -2).transform, Make ("View3", p, 3, 2, 0).transform };
-		Make ("Mirror", p, 0, 1.5f, 0.5f).AddComponent<RearLookAt> ().target = Make ("MirrorTarget", p, 0, 1.5f, 1).transform;
+		GameObject mirror = Make ("Mirror", p, 0, 1.5f, 0.5f);
+		mirror.AddComponent<Camera> ();
+		mirror.AddComponent<RearLookAt> ().target = Make ("MirrorTarget", p, 0, 1.5f, 1).transform;
 		GameObject rivalCam = Make ("Rival Camera", null, 3, 5, -5);
 		rivalCam.AddComponent<Camera> ();
 		OpponentMotorCamera opponentCamera = rivalCam.AddComponent<OpponentMotorCamera> ();

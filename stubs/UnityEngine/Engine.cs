@@ -17,6 +17,8 @@ namespace UnityEngine
 		static float fixedTime;
 		static Vector2? tap, hold;
 		static bool ending;
+		// Whether the game asked Application.Quit; the host ends after that.
+		public static bool quit;
 		// What the last frame's OnGUI drew, and what the engine was asked to do outside the game.
 		public static readonly List<Drawn> drawn = new List<Drawn> ();
 		public static readonly List<string> log = new List<string> ();
@@ -182,7 +184,11 @@ namespace UnityEngine
 		public static void LoadLevel (string name) { Engine.pending = Engine.IndexOf (name); }
 		public static void LoadLevel (int index) { Engine.pending = index; }
 		public static void OpenURL (string url) { Engine.Print ("OpenURL " + url); }
-		public static void Quit () { Engine.Print ("Quit"); }
+		public static void Quit ()
+		{
+			Engine.quit = true;
+			Engine.Print ("Quit");
+		}
 	}
 
 	public static class Screen
