@@ -262,8 +262,10 @@ public class CoinAct : MonoBehaviour
 			
 			}
 		}
+		// The music is started again only once it has stopped, and not after the game-over pause.
 		if (PlayerPrefs.GetInt ("soundOff") == 0) {
-			this.audio.Play ();
+			if (!this.audio.isPlaying && race_mode != "GameOver")
+				this.audio.Play ();
 
 			click = Resources.Load ("click") as AudioClip;
 		} else {
@@ -280,26 +282,28 @@ public class CoinAct : MonoBehaviour
 				race_mode="Idle";
 				Time.timeScale = 1.0f;
 				pauseBoolean=true;
+				this.audio.volume = PlayerPrefs.GetFloat("Volume");
+				PDialogue.SetActive(false);
 				GoogleMobileAdsDemoScript.HideBanner();
 			}
 		}
 		if (PlayerPrefs.GetInt ("Knockout") == 1) {
 
 			int world=PlayerPrefs.GetInt("World");
-			// Best times are stored per world in whole seconds, truncated. A stored 0 counts as no
-			// record yet.
+			// Best times are stored per world in whole seconds, truncated, from the frame the player
+			// finishes. A stored 0 counts as no record yet.
 			int bt = PlayerPrefs.GetInt ("BestTime"+world);
-		
+			int numberOfLaps = PlayerPrefs.GetInt ("LapsNo");
+			if (this.transform.GetComponent<Common> ().lap >= numberOfLaps + 1) {
 				if(bt ==0)
 				{
 					PlayerPrefs.SetInt("BestTime"+world,(int)(Time.time-time));
 				}else if( bt> (Time.time - time)){
 					PlayerPrefs.SetInt("BestTime"+world,(int)(Time.time-time));
 				}
-			
-			int numberOfLaps = PlayerPrefs.GetInt ("LapsNo");
+			}
 			// The race finishes once lap reaches LapsNo + 1. The player then needs place 6 -
-			// klevel or better: 5 at klevel 1, down to 1 at klevel 5.
+			// klevel or better: 5 at klevel 1, down to 1 at klevel 5 and every later level.
 			if (this.transform.GetComponent<Common> ().lap >= numberOfLaps + 1) {
 				this.transform.GetComponent<Common> ().brake = true;
 				if (klevel == 1) {
@@ -331,7 +335,7 @@ public class CoinAct : MonoBehaviour
 					}
 			
 				}
-				if (klevel == 5) {
+				if (klevel >= 5) {
 					if (this.transform.GetComponent<Common> ().position == 1) {
 						race_mode = "LevelComplete";
 					} else {
@@ -343,11 +347,13 @@ public class CoinAct : MonoBehaviour
 			int world=PlayerPrefs.GetInt("World");
 			int bt = PlayerPrefs.GetInt ("BestTime"+world);
 			
-			if(bt ==0)
-			{
-				PlayerPrefs.SetInt("BestTime"+world,(int)(Time.time-time));
-			}else if( bt> (Time.time - time)){
-				PlayerPrefs.SetInt("BestTime"+world,(int)(Time.time-time));
+			if (this.transform.GetComponent<Common> ().lap >= 3) {
+				if(bt ==0)
+				{
+					PlayerPrefs.SetInt("BestTime"+world,(int)(Time.time-time));
+				}else if( bt> (Time.time - time)){
+					PlayerPrefs.SetInt("BestTime"+world,(int)(Time.time-time));
+				}
 			}
 			// In mode 0 the race ends at lap 3, and only first place wins. The unlocked level only
 			// ever increases, so replaying an earlier level never lowers it.

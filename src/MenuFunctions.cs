@@ -209,6 +209,12 @@ public class MenuFunctions : MonoBehaviour {
 			ModeSelection.SetActive (true);
 		}
 
+		else if (TrackSelection.activeSelf) 
+		{
+			TrackSelection.SetActive (false);
+			ModeSelection.SetActive (true);
+		}
+
 	}
 
 	public void NextButton()

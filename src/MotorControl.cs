@@ -131,7 +131,7 @@ public class MotorControl : MonoBehaviour
 		// Exactly two wheels. Index 0 is the front wheel and the only one that steers; index 1 is
 		// the rear, which FixedUpdate singles out for braking and skid particles.
 		wheels = new WheelData[2];
-		steerRot = bikeSteer.eulerAngles;
+		if (bikeSteer) steerRot = bikeSteer.eulerAngles;
 		
 		bool hasMFront = wheelDrive == JWheelDrive.Front || wheelDrive == JWheelDrive.All;
 		bool hasMBack = wheelDrive == JWheelDrive.Back || wheelDrive == JWheelDrive.All;

@@ -85,10 +85,9 @@ public class OpponentMotorAnimation3 : MonoBehaviour {
 		{
 			bikeScript.hurdelHit = false;
 		}
-        // Recovery runs on the first fixed step where fall is set, without checking timer. The
-        // rider is put back in its saved pose, and the bike moves one unit back in z from
-        // OpponentMotorControll3.position.
-        if (fall)
+        // Recovery waits for the timer to run out. The rider is put back in its saved pose, and
+        // the bike moves one unit back in z from OpponentMotorControll3.position.
+        if (timer == 0 && fall)
         {
             player.animation.enabled = true;
             playerRoot.active = false;

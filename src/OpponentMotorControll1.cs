@@ -171,7 +171,7 @@ public class OpponentMotorControll1 : MonoBehaviour
     void Start()
     {
         wheels = new WheelData[2];
-        steerRot = bikeSteer.eulerAngles;
+        if (bikeSteer) steerRot = bikeSteer.eulerAngles;
 
         var front = wheelDrive == JWheelDrive.Front || wheelDrive == JWheelDrive.All;
         var back = wheelDrive == JWheelDrive.Back || wheelDrive == JWheelDrive.All;
@@ -232,8 +232,8 @@ public class OpponentMotorControll1 : MonoBehaviour
         // Velocity is in metres per second, and times 3.6 gives km/h. Every speed threshold in
         // this class is in km/h.
         speed = rigidbody.velocity.magnitude * 3.6f;
-        if (Input.GetKeyDown(KeyCode.PageUp)) ShiftUp();
-        if (Input.GetKeyDown(KeyCode.PageDown)) ShiftDown();
+        if (!automatic && Input.GetKeyDown(KeyCode.PageUp)) ShiftUp();
+        if (!automatic && Input.GetKeyDown(KeyCode.PageDown)) ShiftDown();
 
     }
 
@@ -290,9 +290,9 @@ public class OpponentMotorControll1 : MonoBehaviour
         }
         else
         {
-            // Whenever neither start nor stop is set, gas becomes 0.5. This replaces the 1.0 set
-            // above, and it also applies while crashed or inactive.
-            gas = 0.5f;
+            // Whenever neither start nor stop is set, this rival rides at half gas: 1.0 above
+            // becomes 0.5, and a crashed or inactive bike keeps 0.
+            gas *= 0.5f;
 
         }
 

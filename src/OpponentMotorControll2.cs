@@ -150,7 +150,7 @@ public class OpponentMotorControll2 : MonoBehaviour
         // Create wheels (both from standard wheelcolliders)
 
         wheels = new WheelData[2];
-        steerRot = bikeSteer.eulerAngles;
+        if (bikeSteer) steerRot = bikeSteer.eulerAngles;
         // motors drive on front wheels if front or both wheels
         bool FrontMotor = wheelDrive == JWheelDrive.Front || wheelDrive == JWheelDrive.All;
         bool BackMotor = wheelDrive == JWheelDrive.Back || wheelDrive == JWheelDrive.All;
@@ -220,12 +220,12 @@ public class OpponentMotorControll2 : MonoBehaviour
     {
         //calc speed
         speed = rigidbody.velocity.magnitude * 3.6f;
-        if (Input.GetKeyDown("page up"))
+        if (!automatic && Input.GetKeyDown("page up"))
         {
             ShiftUp();
         }
 
-        if (Input.GetKeyDown("page down"))
+        if (!automatic && Input.GetKeyDown("page down"))
         {
             ShiftDown();
         }
@@ -307,10 +307,10 @@ public class OpponentMotorControll2 : MonoBehaviour
         }
 
         RaycastHit hit;
-        // The ray is cast along world forward, not the bike's own forward. If anything other than
-        // a hurdle is within 30 units, steer is pushed 0.2 further in its current direction. Zero
-        // steer is treated as negative.
-        if (Physics.Raycast(transform.position, Vector3.forward, out hit, 30))
+        // The ray is cast along the bike's own forward. If anything other than a hurdle is within
+        // 30 units, steer is pushed 0.2 further in its current direction. Zero steer is treated
+        // as negative.
+        if (Physics.Raycast(transform.position, transform.forward, out hit, 30))
         {
             if (!hit.collider.name.Contains("hurdel"))
             {

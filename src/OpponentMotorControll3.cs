@@ -143,7 +143,7 @@ public class OpponentMotorControll3 : MonoBehaviour
 		// Exactly two wheels. Index 0 is the front wheel and the only one that steers; index 1 is
 		// the rear, which FixedUpdate singles out for braking and skid particles.
 		wheels = new WheelData[2];
-		steerRot = bikeSteer.eulerAngles;
+		if (bikeSteer) steerRot = bikeSteer.eulerAngles;
 		
 		bool hasMFront = wheelDrive == JWheelDrive.Front || wheelDrive == JWheelDrive.All;
 		bool hasMBack = wheelDrive == JWheelDrive.Back || wheelDrive == JWheelDrive.All;
@@ -210,11 +210,11 @@ public class OpponentMotorControll3 : MonoBehaviour
 		// Converts m/s to km/h: 10 m/s gives 36.
 		speed = rigidbody.velocity.magnitude*3.6F;
 		
-		if (Input.GetKeyDown ("page up")) {
+		if (!automatic && Input.GetKeyDown ("page up")) {
 			ShiftUp ();
 		}
 		
-		if (Input.GetKeyDown ("page down")) {
+		if (!automatic && Input.GetKeyDown ("page down")) {
 			ShiftDown ();
 		}
 		
@@ -285,9 +285,9 @@ public class OpponentMotorControll3 : MonoBehaviour
 		
 		RaycastHit ahead;
 		
-		// Casts 30 units along world +Z. Any hit not named with "hurdel" pushes steering 0.2
-		// further in its current direction.
-		if (Physics.Raycast (transform.position, Vector3.forward, out ahead, 30)
+		// Casts 30 units along the bike's own forward. Any hit not named with "hurdel" pushes
+		// steering 0.2 further in its current direction.
+		if (Physics.Raycast (transform.position, transform.forward, out ahead, 30)
 		    && !ahead.collider.name.Contains ("hurdel")) {
 			if (vert > 0)
 				vert += 0.2f;
@@ -541,10 +541,10 @@ public class OpponentMotorControll3 : MonoBehaviour
 				c.steerAngle = vert * (w.maxSteer / steeringFix);
 			}
 		}
-		// After a crash, position holds the next position point in bike-local space.
+		// After a crash, position holds the next position point, where the bike respawns.
 		if (crash) {
 			shiftCentre = Vector3.zero;
-			position = transform.InverseTransformPoint(waypointsPos[currentWaypointPos].position);
+			position = waypointsPos[currentWaypointPos].position;
 			print(waypointsPos[currentWaypointPos].position);
 					}
 		

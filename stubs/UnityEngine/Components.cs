@@ -10,8 +10,10 @@ namespace UnityEngine
 	{
 		public float volume = 1;
 		public bool isPlaying;
+		// Where the clip is; Play starts it over from 0.
+		public float time;
 		public AudioClip lastOneShot;
-		public void Play () { isPlaying = true; }
+		public void Play () { time = 0; isPlaying = true; }
 		public void Pause () { isPlaying = false; }
 		public void PlayOneShot (AudioClip clip) { lastOneShot = clip; }
 	}

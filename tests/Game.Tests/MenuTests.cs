@@ -230,6 +230,10 @@ public class UguiMenuTests : Play
 		Click ("LapSelection/Back");
 		Assert.True (Obj ("ModeSelection").activeSelf);
 		Assert.False (Obj ("LapSelection").activeSelf);
+		Click ("Single");
+		Click ("TrackSelection/Back");
+		Assert.True (Obj ("ModeSelection").activeSelf);
+		Assert.False (Obj ("TrackSelection").activeSelf);
 		Key (KeyCode.Escape);
 		Assert.True (Obj ("MainMenuButtons").activeSelf);
 		Assert.False (Obj ("ModeSelection").activeSelf);

@@ -66,18 +66,25 @@ public class RaceTests : Play
 		Assert.True (Get<Common> ("Player").brake);
 		Assert.Equal (1500, Pref ("Cash"));
 		Assert.Equal (2, Pref ("Level"));
+		Assert.Equal (4, Pref ("BestTime1"));
 	}
 
 	[Fact]
 	public void SingleRaceIsLostBehindTheRivalOrWhenItFinishesFirst ()
 	{
 		Race (("Knockout", 0), ("World", 1));
+		AudioSource music = Get<AudioSource> ("Player");
+		music.time = 5;
 		Place ("Bike1", Point (1));
 		Frames (3);
+		Assert.True (music.isPlaying && music.time == 5);
 		Lap ("Player", 3);
 		Frames (1);
 		Assert.Equal ("GameOver", Get<CoinAct> ("Player").race_mode);
 		Assert.True (Obj ("GameOverDialog").activeSelf);
+		music.time = 5;
+		Frames (1);
+		Assert.False (music.isPlaying || music.time != 5);
 		Assert.Equal (0, Pref ("Cash"));
 		Race (("Knockout", 0), ("World", 1));
 		Lap ("Bike1", 3);
@@ -115,6 +122,8 @@ public class RaceTests : Play
 		Assert.Equal ("Pause", Get<CoinAct> ("Player").race_mode);
 		Key (KeyCode.Escape);
 		Assert.Equal ("Idle", Get<CoinAct> ("Player").race_mode);
+		Assert.False (Obj ("PDialogue").activeSelf);
+		Assert.Equal (0.8f, Get<AudioSource> ("Player").volume);
 		GameObject before = Obj ("Player");
 		Click ("checkGUI/Pause");
 		Click ("PDialogue/Restart");
@@ -124,6 +133,7 @@ public class RaceTests : Play
 		Lap ("Player", 3);
 		Frames (1);
 		Assert.Equal (10000, Pref ("Cash"));
+		Assert.Equal (4, Pref ("BestTime1"));
 		Assert.True (AndroidBannerClient.last.shown);
 		Click ("LevelClearedDialog/Next");
 		Assert.Equal (2, Pref ("KnockOutLevel"));
@@ -273,6 +283,41 @@ public class RaceTests : Play
 		Assert.Equal (respawn.z - 1, Obj ("Bike1").transform.position.z, 2);
 		Lap ("Bike1", 3);
 		Assert.True (rival.stop && rival.brake);
+	}
+
+	[Fact]
+	public void CrashedRivalsHoldStillForTwoSecondsThenRespawnAtTheirPoint ()
+	{
+		Race (("Knockout", 1), ("World", 1));
+		OpponentMotorControll3 rival = Get<OpponentMotorControll3> ("Bike3");
+		Crash ("Bike1");
+		Crash ("Bike3");
+		Frames (60);
+		Assert.Equal (200, Obj ("Bike1").GetComponentsInChildren<WheelCollider> () [1].brakeTorque);
+		Assert.True (rival.crash && Obj ("Bike3/Ragdoll").activeSelf);
+		Vector3 respawn = rival.waypointsPos [rival.currentWaypointPos].position;
+		Frames (70);
+		Assert.False (rival.crash || Obj ("Bike3/Ragdoll").activeSelf);
+		Assert.Equal (respawn.x, Obj ("Bike3").transform.position.x, 2);
+		Assert.Equal (respawn.z - 1, Obj ("Bike3").transform.position.z, 2);
+	}
+
+	// Something other than a hurdle within 30 units ahead of the bike's own nose turns the front
+	// wheel 0.2 of full lock further.
+	[Theory]
+	[InlineData ("Bike2")]
+	[InlineData ("Bike3")]
+	public void RivalsSteerHarderAtWhatIsAheadOfTheirNose (string bike)
+	{
+		Race (("Knockout", 1), ("World", 1));
+		Obj (bike).transform.eulerAngles = new Vector3 (0, 90, 0);
+		Obj (bike).transform.position = new Vector3 (300, 0.01f, 300);
+		WheelCollider front = Obj (bike).GetComponentsInChildren<WheelCollider> () [0];
+		Frames (120);
+		float clear = front.steerAngle;
+		new GameObject ("Rock").AddComponent<BoxCollider> ().transform.position = new Vector3 (310, 0.5f, 300);
+		Frames (120);
+		Assert.Equal (6, Mathf.Abs (front.steerAngle - clear), 1);
 	}
 
 	[Fact]

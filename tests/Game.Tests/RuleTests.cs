@@ -3,17 +3,18 @@ using Xunit;
 
 public class RuleTests : Play
 {
-	// Knockout needs place 6 - level or better; rivals past the level's cut-off do not count, and
-	// the first three places pay 10000, 7000 and 4000.
+	// Knockout needs place 6 - level or better, first from level 5 on; rivals past the level's
+	// cut-off do not count, and the first three places pay 10000, 7000 and 4000.
 	[Theory]
 	[InlineData (1, 0)]
 	[InlineData (2, 0)]
 	[InlineData (3, 4000)]
 	[InlineData (4, 7000)]
 	[InlineData (5, 10000)]
+	[InlineData (6, 10000)]
 	public void KnockoutPassesAtSixLessTheLevelAndPaysByPlace (int level, int pay)
 	{
-		int place = 6 - level;
+		int place = System.Math.Max (1, 6 - level);
 		foreach (bool pass in new[] { true, false }) {
 			Race (("Knockout", 1), ("KnockOutLevel", level), ("World", 1), ("LapsNo", 2));
 			int ahead = pass ? place - 1 : place;
